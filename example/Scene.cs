@@ -206,8 +206,8 @@ public static class Play
         GameObject button = main.buySystemObjects[0];
         Transform start = main.forms.transform.Find(MainPrefs.FORM_START);
         Renderer hint = main.hint.GetComponent<Renderer>();
-        screen.AppendLine($"{button.name}: {Shown(button)}, its hint: {Shown(main.buySystemObjects[1])}, hint: {(hint.enabled ? hint.material.mainTexture.name : "none")}");
-        screen.AppendLine($"badges: {Shown(start.Find(MainPrefs.BADGE_1).gameObject)}, {Shown(start.Find(MainPrefs.BADGE_2).gameObject)}");
+        screen.AppendLine($"{button.name}: {TextureOf(button)}, its hint: {TextureOf(main.buySystemObjects[1])}, hint: {(hint.enabled ? TextureOf(hint.gameObject) : "none")}");
+        screen.AppendLine($"badges: {TextureOf(start.Find(MainPrefs.BADGE_1).gameObject)}, {TextureOf(start.Find(MainPrefs.BADGE_2).gameObject)}");
         GameObject character = GameObject.FindWithTag(MainPrefs.PLAYER);
         Player player = character.GetComponent<Player>();
         screen.Append($"{character.name} ({character.GetComponentInChildren<Renderer>().material.name})");
@@ -219,5 +219,5 @@ public static class Play
         return screen.ToString();
     }
 
-    private static string Shown(GameObject o) => o.GetComponent<Renderer>().material.mainTexture?.name;
+    public static string TextureOf(GameObject o) => o.GetComponent<Renderer>().material.mainTexture?.name;
 }

@@ -36,8 +36,6 @@ public class GameTests
         Play.Start();
     }
 
-    private static string TextureOf(GameObject o) => o.GetComponent<Renderer>().material.mainTexture.name;
-
     private static int FramesUntil(Func<bool> condition)
     {
         for (int i = 1; i <= 300; i++)
@@ -53,7 +51,7 @@ public class GameTests
     {
         Assert.NotNull(GameObject.Find(MainPrefs.FORM_START));
         Assert.Equal(MainPrefs.BUTTON_PLAY, Main.buySystemObjects[0].name);
-        Assert.Equal("PlayHint", TextureOf(Main.buySystemObjects[1]));
+        Assert.Equal("PlayHint", Play.TextureOf(Main.buySystemObjects[1]));
 
         PlayerPrefs.SetInt(MainPrefs.PREF_MONEY, 42);
         PlayerPrefs.SetInt(MainPrefs.PREF_LAST_CHARACTER, 7);
@@ -62,7 +60,7 @@ public class GameTests
         Assert.Equal("PlayerCharacter7", Shown.name);
         Assert.Equal("Blackness", Shown.GetComponentInChildren<Renderer>().material.name);
         Assert.Equal(MainPrefs.BUTTON_BUY, Main.buySystemObjects[0].name);
-        Assert.Equal("BuyHint", TextureOf(Main.buySystemObjects[1]));
+        Assert.Equal("BuyHint", Play.TextureOf(Main.buySystemObjects[1]));
     }
 
     [Fact]
@@ -81,7 +79,7 @@ public class GameTests
         Play.Tap(MainPrefs.BUTTON_BUY);
         Renderer hint = Main.hint.GetComponent<Renderer>();
         Assert.True(hint.enabled);
-        Assert.Equal("NoMoneyHint", hint.material.mainTexture.name);
+        Assert.Equal("NoMoneyHint", Play.TextureOf(hint.gameObject));
         Assert.Equal(0, PlayerPrefs.GetInt(MainPrefs.PREF_CHARACTER + 1));
         Play.Wait(2);
         Assert.False(hint.enabled);
@@ -265,7 +263,7 @@ public class GameTests
         Play.Wait(6);
         Play.Tap(MainPrefs.BUTTON_VIDEO);
         Assert.Equal(reward, Main.money);
-        Assert.Equal("NoVideoHint", Main.hint.GetComponent<Renderer>().material.mainTexture.name);
+        Assert.Equal("NoVideoHint", Play.TextureOf(Main.hint.gameObject));
     }
 
     [Fact]
