@@ -18,6 +18,12 @@ public class AdMobInterstitialAd : MonoBehaviour
     {
         string adUnitId = "ca-app-pub-XXXXXXXXXXXXXXXX/XXXXXXXXXX";
 
+        // Destroy the previous ad before it is replaced.
+        if (this.interstitial != null)
+        {
+            this.interstitial.Destroy();
+        }
+
         // Initialize an InterstitialAd.
         this.interstitial = new InterstitialAd(adUnitId);
 

@@ -59,13 +59,13 @@ public class Car : MonoBehaviour {
             // Headings are tested within a band of plus or minus one degree around 0, 90, 180 and
             // 270. At a tie, the car that is further along its own direction stops and the other
             // may go.
-            if (this.transform.eulerAngles.y > -1 && this.transform.eulerAngles.y < 1)
+            if (this.transform.eulerAngles.y > 359 || this.transform.eulerAngles.y < 1)
             {
                 if (this.transform.position.z > other.transform.position.z)
                 {
                     this.canMove = false;
 
-                    if (other.transform.eulerAngles.y > 1)
+                    if (other.transform.eulerAngles.y > 1 && other.transform.eulerAngles.y < 359)
                     {
                         other.GetComponent<Car>().canMove = true;
                     }
@@ -130,6 +130,7 @@ public class Car : MonoBehaviour {
         if (other.tag.Equals(MainPrefs.CAR_TAG) || other.tag.Equals(MainPrefs.TRUCK_TAG))
         {
             restart = true;
+            operationChecked = false;
         }
     }
 }

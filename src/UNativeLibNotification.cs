@@ -55,6 +55,12 @@ public class UNativeLibNotification : MonoBehaviour {
         // call android java object for showing notification.
         notifyInstance.Call<int>("showNotification", androidActivity, time, id, title, text);
 
+        // Releases the Java references that the wrappers hold.
+        androidActivity.Dispose();
+        playerClass.Dispose();
+        notifyInstance.Dispose();
+        notifyLocal.Dispose();
+
         return 0;
     }
 

@@ -8,6 +8,23 @@ public class VideoAdShow : MonoBehaviour {
     {
         Vungle.init("ANDROID_APP_ID", "IOS_APP_ID");
         main = Camera.main.GetComponent<CameraMovement>();
+        Vungle.onAdFinishedEvent += OnAdFinished;
+    }
+
+    void OnDestroy()
+    {
+        Vungle.onAdFinishedEvent -= OnAdFinished;
+    }
+
+    /// <summary>
+    /// Grants the reward only for a video watched to its end.
+    /// </summary>
+    private void OnAdFinished(AdFinishedEventArgs args)
+    {
+        if (args.IsCompletedView)
+        {
+            ShowReward();
+        }
     }
 
     private void ShowReward()
@@ -31,10 +48,8 @@ public class VideoAdShow : MonoBehaviour {
         {
             main.forms.HideForm(MainPrefs.FORM_GAME_OVER);
             main.forms.ShowForm(MainPrefs.FORM_VIDEO_REWARD);
-            // The reward is granted right after playAd is called, without waiting for the ad to
-            // finish.
+            // The reward is granted when the ad reports that it was watched to its end.
             Vungle.playAd(false, string.Empty, 6);
-            ShowReward();
         }
         else
         {

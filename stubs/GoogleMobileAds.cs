@@ -32,5 +32,11 @@ namespace GoogleMobileAds.Api
             loaded = false;
             Console.WriteLine("Interstitial ad shown: " + adUnitId);
         }
+
+        public void Destroy()
+        {
+            loaded = false;
+            Console.WriteLine("Interstitial ad destroyed: " + adUnitId);
+        }
     }
 }

@@ -298,7 +298,7 @@ namespace UnityEngine
 
         public static void Load(Action sceneLoader)
         {
-            objects.Clear();
+            Remove(o => true);
             touching.Clear();
             quit = false;
             loader = sceneLoader;
@@ -335,15 +335,23 @@ namespace UnityEngine
                 Trigger("OnTriggerExit", a, b);
             touching = now;
 
-            objects.RemoveAll(destroyed.Contains);
+            Remove(destroyed.Contains);
             destroyed.Clear();
             if (loadPending)
             {
                 loadPending = false;
-                objects.RemoveAll(o => !o.kept);
+                Remove(o => !o.kept);
                 touching.Clear();
                 loader();
             }
+        }
+
+        /// <summary>Removes the objects that match, calling OnDestroy on their awake behaviours.</summary>
+        private static void Remove(Predicate<GameObject> match)
+        {
+            foreach (MonoBehaviour m in objects.FindAll(match).SelectMany(o => o.components.OfType<MonoBehaviour>()).Where(m => m.awake))
+                Send(m, "OnDestroy");
+            objects.RemoveAll(match);
         }
 
         internal static IEnumerable<Collider> Colliders() =>
@@ -362,7 +370,7 @@ namespace UnityEngine
     }
 
     /// <summary>Stands in for the Android device: each call prints its method and arguments.</summary>
-    public class AndroidJavaObject
+    public class AndroidJavaObject : IDisposable
     {
         private readonly string label;
 
@@ -375,6 +383,8 @@ namespace UnityEngine
             Console.WriteLine($"Android: {label}.{method}({string.Join(", ", args)})");
             return typeof(T) == typeof(AndroidJavaObject) ? (T)(object)new AndroidJavaObject(label + "." + method) : default;
         }
+
+        public void Dispose() => Console.WriteLine($"Android: {label}.Dispose()");
 
         public override string ToString() => label;
     }

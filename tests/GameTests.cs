@@ -22,6 +22,7 @@ public class GameTests
         Console.SetOut(output);
         PlayerPrefs.DeleteAll();
         Vungle.inventory = 1;
+        Vungle.watchedToEnd = true;
         PlayGamesPlatform.signedIn = false;
         PlayGamesPlatform.bestScores.Clear();
         Application.platform = RuntimePlatform.LinuxPlayer;
@@ -102,6 +103,7 @@ public class GameTests
         Assert.Null(GameObject.Find(MainPrefs.FORM_START));
         Assert.NotNull(GameObject.Find(MainPrefs.FORM_MAIN_GUI));
         Assert.Equal(2, output.ToString().Split("Interstitial ad loaded").Length - 1);
+        Assert.Contains("Interstitial ad destroyed", output.ToString());
 
         float cameraZ = Main.transform.position.z;
         Play.Swipe(3);
@@ -184,6 +186,8 @@ public class GameTests
 
         Transform rear = GameObject.Find("CarRear").transform;
         Transform front = GameObject.Find("CarFront").transform;
+        turning.eulerAngles = Vector3.zero;
+        turning.position = rear.position + new Vector3(0, 0, 1);
         float x = rear.position.x;
         Play.Tap(MainPrefs.BUTTON_PLAY);
         Assert.True(rear.position.x < x);
@@ -192,6 +196,13 @@ public class GameTests
         FramesUntil(() => { bool stopped = rear.position.x == x; x = rear.position.x; return stopped; });
         Assert.InRange(rear.position.x - front.position.x, 0, 1.1f);
         Assert.InRange(FramesUntil(() => rear.position.x != x) / 30f, 0.3f, 0.45f);
+
+        rear.eulerAngles = front.eulerAngles = new Vector3(0, 359.5f, 0);
+        rear.position = front.position + new Vector3(0, 0, 1);
+        Host.Frame();
+        float z = rear.position.z;
+        Host.Frame();
+        Assert.Equal(z, rear.position.z);
 
         rear.position = new Vector3(-30, 0, 6);
         Host.Frame();
@@ -264,6 +275,11 @@ public class GameTests
         Play.Tap(MainPrefs.BUTTON_VIDEO);
         Assert.Equal(reward, Main.money);
         Assert.Equal("NoVideoHint", Play.TextureOf(Main.hint.gameObject));
+
+        Vungle.inventory = 1;
+        Vungle.watchedToEnd = false;
+        Play.Tap(MainPrefs.BUTTON_VIDEO);
+        Assert.Equal(reward, PlayerPrefs.GetInt(MainPrefs.PREF_MONEY));
     }
 
     [Fact]
@@ -343,5 +359,6 @@ public class GameTests
         Application.platform = RuntimePlatform.Android;
         Restart();
         Assert.Single(output.ToString().Split('\n'), l => l.Contains("showNotification(") && l.Contains(", 7200000, 371158, "));
+        Assert.Equal(4, output.ToString().Split(".Dispose()").Length - 1);
     }
 }
