@@ -40,7 +40,7 @@ public class CameraMovement : MonoBehaviour
     private bool portraitSetted;
 
     Vector3 leftPartPortrait = new Vector3(-0.5f, 1, 0);
-    Vector3 righPartPortrait = new Vector3(0.51f, 0.967f, 0);
+    Vector3 rightPartPortrait = new Vector3(0.51f, 0.967f, 0);
 
     Vector3 leftPartLandscape = new Vector3(-1.1f, 0.88f, -0.27f);
     Vector3 rightPartLandscape = new Vector3(1.1f, 0.84f, -0.27f);
@@ -106,7 +106,7 @@ public class CameraMovement : MonoBehaviour
     {
         for (int i = 0; i < mainMoneyGUI.Length; i++)
         {
-            mainMoneyGUI[i].text = money.ToString() + MainPrefs.GUI_DOLAR_SIGN;
+            mainMoneyGUI[i].text = money.ToString() + MainPrefs.GUI_DOLLAR_SIGN;
         }
     }
 
@@ -262,7 +262,7 @@ public class CameraMovement : MonoBehaviour
         else
         {
             leftPart.localPosition = leftPartPortrait;
-            rightPart.localPosition = righPartPortrait;
+            rightPart.localPosition = rightPartPortrait;
         }
     }
 

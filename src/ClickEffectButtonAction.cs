@@ -177,7 +177,7 @@ public class ClickEffectButtonAction : MonoBehaviour
 
         if (this.name.Equals(MainPrefs.BUTTON_GOOGLE_PLAY_LOGIN))
         {
-            leaderboard.LoginOrSingOut();
+            leaderboard.LoginOrSignOut();
         }
     }
 }

@@ -5,7 +5,7 @@ public class CoinSpawner : MonoBehaviour
     public GameObject coin;
     private float startX;
     private float startZ;
-    private int spawnDesnity = 25;
+    private int spawnSpacing = 25;
     private int spawnLength = 180;
     private float xConst = 8f;
 
@@ -21,7 +21,7 @@ public class CoinSpawner : MonoBehaviour
 
         // Places one coin every 25 units over 180 units, which gives 8 coins: at i = 0, 25, and so
         // on up to 175.
-        for (int i = 0; i < spawnLength; i += spawnDesnity)
+        for (int i = 0; i < spawnLength; i += spawnSpacing)
         {
             // The spawner itself is moved to each coin position, at a random x within 8 units of
             // the starting x.

@@ -7,7 +7,7 @@ using Leaderboard;
 /// </summary>
 public class GameLeaderboard : MonoBehaviour
 {
-    public void LoginOrSingOut()
+    public void LoginOrSignOut()
     {
         if (PlayGamesPlatform.signedIn)
         {

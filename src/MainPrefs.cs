@@ -16,7 +16,7 @@ public static class MainPrefs
     public const string PREF_LAST_CHARACTER = "LastCharacter";
     public const string PREF_CHARACTER = "Character";
     public const string PREF_RATE = "Rate";
-    public const string GUI_DOLAR_SIGN = "$";
+    public const string GUI_DOLLAR_SIGN = "$";
 
     public const string FORM_START = "Form_Start";
     public const string FORM_MAIN_GUI = "Form_MainGUI";

@@ -38,7 +38,7 @@ public class VideoAdShow : MonoBehaviour {
 
         for (int i = 0; i < rewardGUI.Length; i++)
         {
-            rewardGUI[i].text = money.ToString() + MainPrefs.GUI_DOLAR_SIGN;
+            rewardGUI[i].text = money.ToString() + MainPrefs.GUI_DOLLAR_SIGN;
         }
     }
 
