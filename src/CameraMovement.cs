@@ -133,19 +133,19 @@ public class CameraMovement : MonoBehaviour
     {
         for (int i = 0; i < characters.Length; i++)
         {
-            SkinnedMeshRenderer[] temp = characters[i].GetComponentsInChildren<SkinnedMeshRenderer>();
+            SkinnedMeshRenderer[] renderers = characters[i].GetComponentsInChildren<SkinnedMeshRenderer>();
 
-            for (int j = 0; j < temp.Length; j++)
+            for (int j = 0; j < renderers.Length; j++)
             {
                 // A pref value of 0, which is also the result for a missing key, means locked, and
                 // the model is drawn with the blackness material.
                 if (PlayerPrefs.GetInt(MainPrefs.PREF_CHARACTER + i) == 0)
                 {
-                    temp[j].material = blackness;
+                    renderers[j].material = blackness;
                 }
                 else
                 {
-                    temp[j].material = defaultMats[i];
+                    renderers[j].material = defaultMats[i];
                 }
             }
         }
@@ -333,7 +333,7 @@ public class CameraMovement : MonoBehaviour
     private void TouchScreenClick()
     {
         Ray ray = Camera.main.ScreenPointToRay(Input.mousePosition);
-        RaycastHit hit = new RaycastHit();
+        RaycastHit hit;
 
         if (Physics.Raycast(ray, out hit))
         {
